@@ -1,0 +1,28 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Launcher.Share.Helper
+{
+    public static class CmdHelper
+    {
+        public static void RunCMD(string arguments, bool admin = false)
+        {
+            ProcessStartInfo cmdsi = new ProcessStartInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows),
+                Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess ? @"Sysnative\cmd.exe" : @"System32\cmd.exe"),
+                arguments);
+            cmdsi.UseShellExecute = false;
+            cmdsi.RedirectStandardOutput = true;
+            cmdsi.CreateNoWindow = true;
+            cmdsi.WindowStyle = ProcessWindowStyle.Hidden;
+
+            if (admin)
+            {
+                cmdsi.Verb = "runas";
+            }
+            var cmd = new Process() { StartInfo = cmdsi };
+            cmd.Start();
+            cmd.WaitForExit();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Launcher.Share.ViewModels 
+{
+    public class Lineage2SettingsViewModel : SettingsViewModel
+    {
+    }
+}

@@ -1,0 +1,198 @@
+using Launcher.Share.Extensions;
+using Launcher.Share.ViewModels;
+using Launcher.View.UC;
+using Microsoft.Win32;
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+
+namespace Launcher.View.Pages
+{
+    /// <summary>
+    /// Interação lógica para Diablo2.xam
+    /// </summary>
+    public partial class Diablo2 : System.Windows.Controls.Page
+    {
+        private Share.ViewModels.GameViewModel vm => (Share.ViewModels.GameViewModel)DataContext;
+        public Diablo2()
+        {
+            InitializeComponent();
+            UcGame.BtnJogar.Click += new RoutedEventHandler(this.BtnJogarClickAsync);
+            UcGame.BtnSetting.Click += new RoutedEventHandler(this.BtnSettingClick);
+        }
+        private void BtnSettingClick(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (vm.gamesService.VerificarJogoAberto(Share.Games.Diablo2))
+                {
+                    vm.mainWindow.ShowDialogAsync(Core.Resources.Language.editar_configuracoes, Core.Resources.Language.editar_configuracoes_erro, Core.Resources.Language.voltar);
+                }
+                else
+                {
+                    SettingsViewModel settings = vm.settingsService.GetSettings(Share.Games.Diablo2);
+                    Diablo2Settings window = new Diablo2Settings(vm.settingsService, (Share.ViewModels.Diablo2SettingsViewModel)settings);
+                    window.ShowDialog();
+                }
+            }
+            catch (Exception ex)
+            {
+                vm.log.Error(ex);
+            }
+        }
+        private async void BtnJogarClickAsync(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                vm.ToogleBlock();
+
+                bool jogar = false;
+
+                if (vm.Status == Share.Status.Verificando || vm.Status == Share.Status.CheckUpdate)
+                {
+                    if (vm.Status == Share.Status.CheckUpdate)
+                    {
+                        vm.Status = Share.Status.TryRecovery;
+                        await TryRecovery();
+                    }
+
+                    var forceReadFileIntegrity = vm.Status == Share.Status.CheckUpdate;
+                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.Diablo2, vm.Patch.Nome, vm.Update, true, new UC.Bloqueio(), forceReadFileIntegrity);
+                    vm.Status = jogar ? Share.Status.Jogar : vm.Status;
+                }
+                else
+                {
+                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.Diablo2, vm.Patch.Nome, vm.Update, false, new Bloqueio());
+                    vm.Status = jogar ? Share.Status.Jogar : Share.Status.Verificando;
+
+                    if (jogar)
+                    {
+                        vm.gamesService.RegistrarGateway(Share.Games.Diablo2);
+                        var settings = (Share.ViewModels.Diablo2SettingsViewModel)vm.settingsService.GetSettings(Share.Games.Diablo2);                        
+                        
+                        IniciarJogo(settings);
+                        VerificarErroDEP();
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                vm.log.Error(ex);
+            }
+            finally
+            {
+                vm.ToogleBlock();
+            }
+        }
+        private async void VerificarErroDEP()
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                await Task.Delay(1000);
+                var process = System.Diagnostics.Process.GetProcesses().Find("Game", "Diablo II Exception").FirstOrDefault();
+                if(process != null)
+                {
+                    process.CloseMainWindow();
+                    await vm.mainWindow.ShowDialogAsync(Core.Resources.Language.erro_dep, Core.Resources.Language.erro_dep_mensagem, Core.Resources.Language.voltar);
+                    break;
+                }
+            }
+        }
+        private void IniciarJogo(Share.ViewModels.Diablo2SettingsViewModel settings)
+        {
+            var exe = $"{settings.Diretorio}Game.exe";
+            var argumentos = $" -nofixaspect -skiptobnet";
+
+            if (settings.ModoExibicao == Share.ViewModels.ModoExibicao.Janela)
+                argumentos += $" -w";
+
+            if (settings.MelhoresGraficos)
+                argumentos += $" -3dfx";
+
+            var game = new ProcessStartInfo(exe, argumentos);
+            game.UseShellExecute = false;
+            game.WorkingDirectory = settings.Diretorio;
+
+            if (!vm.gamesService.VerificarJogoAberto(Share.Games.Diablo2))
+            {
+                vm.settingsService.Configure(settings);
+                SetPastaSave();
+            }
+
+            Process.Start(game);
+        }
+        private void SetPastaSave()
+        {
+            var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.Diablo2);
+            string pathGameSave = $"{pathGame}Save\\";
+            var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
+            if (key != null)
+            {
+                var pathSave = key.GetValue("Save Path");
+                if (pathSave != null && pathSave.ToString() != pathGameSave)
+                {
+                    if (!Directory.Exists(pathGameSave))
+                        Directory.CreateDirectory(pathGameSave);
+
+                    var old = pathSave.ToString();
+
+                    if (Directory.Exists(old))
+                    {
+                        foreach (var path in Directory.GetFiles(old))
+                        {
+                            try
+                            {
+                                File.Copy(path, pathGameSave + path.Split('\\').LastOrDefault(), true);
+                            }
+                            catch(Exception ex)
+                            {
+                                vm.log.Error(ex);
+                            }
+                        }
+                    }
+
+                    key.SetValue("Save Path", pathGameSave);
+                }
+            }
+        }
+        private async Task TryRecovery()
+        {
+            var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.Diablo2) ?? "";
+
+            var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
+            if (key != null)
+            {
+                var pathSave = key.GetValue("Save Path");
+                if (pathSave != null)
+                {
+                    var oldPathString = pathSave.ToString().Replace("Save", string.Empty);
+
+                    if (Directory.Exists(oldPathString))
+                    {
+                        if (!Directory.Exists(pathGame))
+                            Directory.CreateDirectory(pathGame);
+
+                        var files = Directory.GetFiles(oldPathString, "*.mpq", SearchOption.TopDirectoryOnly);
+                        for (int i = 0; i < files.Length; i++)
+                        {
+                            var file = files[i];
+                            try
+                            {
+                                var newFile = pathGame + file.Replace(oldPathString, string.Empty);
+
+                                await Task.Run(() => File.Copy(file, newFile, true));
+                            }
+                            catch (Exception ex)
+                            {
+                                vm.log.Error(ex);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

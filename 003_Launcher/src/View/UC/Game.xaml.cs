@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+using Wpf.Ui.Controls;
+using Launcher.Share.ViewModels;
+
+namespace Launcher.View.UC
+{
+    public partial class Game : UserControl
+    {
+        private GameViewModel gameViewModel;
+
+        public Game()
+        {
+            InitializeComponent();
+        }
+
+        private void GameContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            gameViewModel = (GameViewModel)DataContext;
+            gameViewModel.LoadData().ConfigureAwait(false);
+        }
+    }
+}
