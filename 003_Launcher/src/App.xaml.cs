@@ -28,7 +28,7 @@ namespace Launcher
             try
             {
                 var settingsService = new SettingsService();
-                var launcherSettingsViewModel = (LauncherSettingsViewModel)settingsService.GetSettings(Games.Launcher);
+                var launcherSettingsViewModel = (LauncherSettingsViewModel)settingsService.GetSettings(Games.@default);
 
                 log = LogHelper.GetLog(launcherSettingsViewModel.ModoDebug);
 

@@ -99,7 +99,7 @@ namespace Launcher
 
         public void ShowMenu()
         {
-            var settings = (LauncherSettingsViewModel)settingsService.GetSettings(Games.Launcher);
+            var settings = (LauncherSettingsViewModel)settingsService.GetSettings(Games.@default);
 
             foreach (NavigationViewItem item in Menu.MenuItems)
             {
@@ -129,7 +129,7 @@ namespace Launcher
             launcherSettingsViewModel.Versao = m.FileVersion;
             launcherSettingsViewModel.Diretorio = PathConstants.DirectoryBase;
             launcherSettingsViewModel.SettingsService = settingsService;
-            settingsService.SetSettings(Games.Launcher, launcherSettingsViewModel);
+            settingsService.SetSettings(Games.@default, launcherSettingsViewModel);
         }
     }
 }

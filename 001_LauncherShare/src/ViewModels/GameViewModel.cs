@@ -31,7 +31,7 @@ namespace Launcher.Share.ViewModels
         {
             ToogleBlock();
 
-            Settings = settingsService.GetSettings<SettingsViewModel>(game);
+            Settings = settingsService.GetSettings(game);
             Banner = $"/Assets/{game}-banner.png";
             Logo = $"/Assets/{game}-logo.png";
             Update = new GamesUpdate();

@@ -64,7 +64,7 @@ namespace Launcher.Core.Services
         private void OnDownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             games.Completo = (int)e.ProgressPercentage;
-            games.Download = $"Download {e.AverageBytesPerSecondSpeed.ToSizeBySecond()}";
+            games.Download = $"Download {e.AverageBytesPerSecondSpeed.ToSizeBySecond(DoubleExtension.SizeUnits.MB)}";
         }
 
         private void OnDownloadStarted(object sender, DownloadStartedEventArgs e)

@@ -108,7 +108,7 @@ namespace Launcher.Core.Services
 
             switch (game)
             {
-                case Games.DorsaTix:
+                case Games.diablo2:
                     return
                     [
                         new GamesLinks(Resources.Language.site, "https://portal-one.example", SymbolRegular.Globe24),
@@ -117,7 +117,7 @@ namespace Launcher.Core.Services
                         new GamesLinks(Resources.Language.foruns, "https://portal-one.example/boards", SymbolRegular.ChatBubblesQuestion20),
                         new GamesLinks(Resources.Language.notas_patch, "https://portal-one.example/updatenote", SymbolRegular.Home20)
                     ];                    
-                case Games.DaltaLix:
+                case Games.lineage2:
                     return
                     [
                         new GamesLinks(Resources.Language.site, "https://portal-two.example", SymbolRegular.Globe24),
@@ -137,9 +137,9 @@ namespace Launcher.Core.Services
 
             switch (game)
             {
-                case Games.DorsaTix:
+                case Games.diablo2:
                     return Resources.Language.descricao_diablo2;
-                case Games.DaltaLix:
+                case Games.lineage2:
                     return Resources.Language.descricao_lineage2;
                 default:
                     return string.Empty;
@@ -151,9 +151,9 @@ namespace Launcher.Core.Services
             log.Debug($"Verificando status do jogo {game}");
 
             if (!Directory.Exists(PathConstants.GetDirectoryGame(game)))
-                return Launcher.Share.Status.Desinstalado;
+                return Launcher.Share.Status.install;
 
-            return Launcher.Share.Status.Instalado;
+            return Launcher.Share.Status.play;
         }
 
         public bool VerificarJogoAberto(Games game)
@@ -166,11 +166,11 @@ namespace Launcher.Core.Services
 
             switch (game)
             {
-                case Games.DorsaTix:
+                case Games.diablo2:
                     processName = "Game";
                     windowTitle = "Diablo II";
                     break;
-                case Games.DaltaLix:
+                case Games.lineage2:
                     processName = "l2";
                     windowTitle = "Lineage II";
                     break;                
@@ -284,7 +284,7 @@ namespace Launcher.Core.Services
             return true;
         }
 
-        public async Task<(string Nome, string Versao)[]> GetPatchs(Games game, GamesUpdate games)
+        public async Task<(string patchName, string version)[]> GetPatchs(Games game, GamesUpdate games)
         {
            if(await DownloadUpdateFile(game, games) is not { Patchs: { } } fileUpdate)
                 return GetPatchsLocal(game);

@@ -20,11 +20,11 @@ namespace Launcher.Core.Services
 		{
 			switch (game)
 			{
-				case Games.Diablo2:
+				case Games.diablo2:
 					return GetSettings<Diablo2SettingsViewModel>(game);
-				case Games.Lineage2:
+				case Games.lineage2:
 					return GetSettings<Lineage2SettingsViewModel>(game);
-				case Games.Launcher:
+				case Games.@default:
 					return GetSettings<LauncherSettingsViewModel>(game);
 				default:
 					return GetSettings<SettingsViewModel>(game);
@@ -97,6 +97,8 @@ namespace Launcher.Core.Services
 			MelhoresGraficos(settings);
 
 			AjusteAudio(settings);
+
+			Maphack(settings);
 
 			Linguagem(settings);
 
@@ -182,6 +184,32 @@ namespace Launcher.Core.Services
 			else if (File.Exists(fileGame))
 			{
 				File.Delete(fileGame);
+			}
+		}
+
+		public void Maphack(Diablo2SettingsViewModel settings)
+		{
+			var pathGame = settings.Diretorio;
+			var fileMaphack_ = pathGame + "_maphack.dll";
+			var fileMaphack = pathGame + "maphack.dll";
+			var fileConfigModo = pathGame + $"maphack_{settings.ModoMaphack}.cfg";
+			var fileConfig = pathGame + "maphack.cfg";
+
+			if (settings.Maphack)
+			{
+				if (File.Exists(fileMaphack_) && fileMaphack_.GetFileSize() != fileMaphack.GetFileSize())
+				{
+					File.Copy(fileMaphack_, fileMaphack, true);
+				}
+
+				if (settings.ModoMaphack != ModoMaphack.personalizado && File.Exists(fileConfigModo) && fileConfigModo.GetFileSize() != fileConfig.GetFileSize())
+				{
+					File.Copy(fileConfigModo, fileConfig, true);
+				}
+			}
+			else if (File.Exists(fileMaphack))
+			{
+				File.Delete(fileMaphack);
 			}
 		}
 

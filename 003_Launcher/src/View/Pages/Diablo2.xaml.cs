@@ -27,13 +27,13 @@ namespace Launcher.View.Pages
         {
             try
             {
-                if (vm.gamesService.VerificarJogoAberto(Share.Games.Diablo2))
+                if (vm.gamesService.VerificarJogoAberto(Share.Games.diablo2))
                 {
                     vm.mainWindow.ShowDialogAsync(Core.Resources.Language.editar_configuracoes, Core.Resources.Language.editar_configuracoes_erro, Core.Resources.Language.voltar);
                 }
                 else
                 {
-                    SettingsViewModel settings = vm.settingsService.GetSettings(Share.Games.Diablo2);
+                    SettingsViewModel settings = vm.settingsService.GetSettings(Share.Games.diablo2);
                     Diablo2Settings window = new Diablo2Settings(vm.settingsService, (Share.ViewModels.Diablo2SettingsViewModel)settings);
                     window.ShowDialog();
                 }
@@ -51,27 +51,27 @@ namespace Launcher.View.Pages
 
                 bool jogar = false;
 
-                if (vm.Status == Share.Status.Verificando || vm.Status == Share.Status.CheckUpdate)
+                if (vm.Status == Share.Status.update || vm.Status == Share.Status.install)
                 {
-                    if (vm.Status == Share.Status.CheckUpdate)
+                    if (vm.Status == Share.Status.install)
                     {
-                        vm.Status = Share.Status.TryRecovery;
+                        vm.Status = Share.Status.installing;
                         await TryRecovery();
                     }
 
-                    var forceReadFileIntegrity = vm.Status == Share.Status.CheckUpdate;
-                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.Diablo2, vm.Patch.Nome, vm.Update, true, new UC.Bloqueio(), forceReadFileIntegrity);
-                    vm.Status = jogar ? Share.Status.Jogar : vm.Status;
+                    var forceReadFileIntegrity = vm.Status == Share.Status.install;
+                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.diablo2, vm.Patch.Nome, vm.Update, true, new UC.Bloqueio(), forceReadFileIntegrity);
+                    vm.Status = jogar ? Share.Status.play : vm.Status;
                 }
                 else
                 {
-                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.Diablo2, vm.Patch.Nome, vm.Update, false, new Bloqueio());
-                    vm.Status = jogar ? Share.Status.Jogar : Share.Status.Verificando;
+                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.diablo2, vm.Patch.Nome, vm.Update, false, new Bloqueio());
+                    vm.Status = jogar ? Share.Status.play : Share.Status.update;
 
                     if (jogar)
                     {
-                        vm.gamesService.RegistrarGateway(Share.Games.Diablo2);
-                        var settings = (Share.ViewModels.Diablo2SettingsViewModel)vm.settingsService.GetSettings(Share.Games.Diablo2);                        
+                        vm.gamesService.RegistrarGateway(Share.Games.diablo2);
+                        var settings = (Share.ViewModels.Diablo2SettingsViewModel)vm.settingsService.GetSettings(Share.Games.diablo2);                        
                         
                         IniciarJogo(settings);
                         VerificarErroDEP();
@@ -106,7 +106,7 @@ namespace Launcher.View.Pages
             var exe = $"{settings.Diretorio}Game.exe";
             var argumentos = $" -nofixaspect -skiptobnet";
 
-            if (settings.ModoExibicao == Share.ViewModels.ModoExibicao.Janela)
+            if (settings.ModoExibicao == Share.ViewModels.ModoExibicao.janela)
                 argumentos += $" -w";
 
             if (settings.MelhoresGraficos)
@@ -116,7 +116,7 @@ namespace Launcher.View.Pages
             game.UseShellExecute = false;
             game.WorkingDirectory = settings.Diretorio;
 
-            if (!vm.gamesService.VerificarJogoAberto(Share.Games.Diablo2))
+            if (!vm.gamesService.VerificarJogoAberto(Share.Games.diablo2))
             {
                 vm.settingsService.Configure(settings);
                 SetPastaSave();
@@ -126,7 +126,7 @@ namespace Launcher.View.Pages
         }
         private void SetPastaSave()
         {
-            var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.Diablo2);
+            var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.diablo2);
             string pathGameSave = $"{pathGame}Save\\";
             var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
             if (key != null)
@@ -160,7 +160,7 @@ namespace Launcher.View.Pages
         }
         private async Task TryRecovery()
         {
-            var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.Diablo2) ?? "";
+            var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.diablo2) ?? "";
 
             var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
             if (key != null)

@@ -14,7 +14,7 @@ namespace Launcher.View.Pages
         public Diablo2Settings(ISettingsService settingsService, Diablo2SettingsViewModel vm)
         {
             InitializeComponent();
-            ComboBoxIdioma.ItemsSource = new[] { Linguagem.Portugus, Linguagem.Ingles, Linguagem.Espanhol }.Select(x => new ComboBoxItem() { Content = x }).ToList();
+            ComboBoxIdioma.ItemsSource = new[] { Linguagem.Português, Linguagem.English, Linguagem.Spanish }.Select(x => new ComboBoxItem() { Content = x }).ToList();
             this.settingsService = settingsService;
             DataContext = vm;
             LoadData();
@@ -24,7 +24,7 @@ namespace Launcher.View.Pages
         {
             var vm = (Diablo2SettingsViewModel)DataContext;
 
-            if (vm.ModoExibicao == ModoExibicao.Janela)
+            if (vm.ModoExibicao == ModoExibicao.janela)
             {
                 RadioButtonJanela.IsChecked = true;
             }
@@ -35,27 +35,27 @@ namespace Launcher.View.Pages
 
             switch (vm.ModoExibicao)
             {
-                case ModoExibicao.Janela:
+                case ModoExibicao.janela:
                     RadioButtonJanela.IsChecked = true;
                     break;
-                case ModoExibicao.TelaCheia:
+                case ModoExibicao.telacheia:
                     RadioButtonTelaCheia.IsChecked = true;
                     break;
             }
 
             LoadMelhoresGraficos(vm.MelhoresGraficos);
 
-            ComboBoxIdioma.Text = vm.Idioma ?? Linguagem.Portugus.ToString();
+            ComboBoxIdioma.Text = vm.Idioma ?? Linguagem.Português.ToString();
         }
 
         private void ButtonSavarClick(object sender, RoutedEventArgs e)
         {
             var vm = (Diablo2SettingsViewModel)DataContext;
 
-            vm.ModoExibicao = RadioButtonJanela.IsChecked.Value ? ModoExibicao.Janela : ModoExibicao.TelaCheia;
+            vm.ModoExibicao = RadioButtonJanela.IsChecked.Value ? ModoExibicao.janela : ModoExibicao.telacheia;
             vm.Idioma = ComboBoxIdioma.Text;
 
-            settingsService.SetSettings(Games.Diablo2, vm);
+            settingsService.SetSettings(Games.diablo2, vm);
 
             settingsService.Configure(vm);
 

@@ -38,25 +38,25 @@ namespace Launcher.View.Pages
             {
                 vm.ToogleBlock();
                 var resultado = false;
-                if (vm.Status == Status.Desatualizado || vm.Status == Status.Atualizado)
+                if (vm.Status == Status.update || vm.Status == Status.install)
                 {
-                    if (vm.Status == Status.Atualizado)
-                        vm.Status = Status.Verificando;
+                    if (vm.Status == Status.install)
+                        vm.Status = Status.installing;
 
-                    var file = vm.Status == Status.Atualizado;
+                    var file = vm.Status == Status.install;
 
-                    resultado = await vm.gamesService.ChecarUpdate(Games.Lineage2, vm.Patch.Nome, vm.Update, true, new Bloqueio(), file);
+                    resultado = await vm.gamesService.ChecarUpdate(Games.lineage2, vm.Patch.Nome, vm.Update, true, new Bloqueio(), file);
 
-                    vm.Status = resultado ? Status.Baixando : vm.Status;
+                    vm.Status = resultado ? Status.play : vm.Status;
                     
                     return;
                 }
 
-                resultado = await vm.gamesService.ChecarUpdate(Games.Lineage2, vm.Patch.Nome, vm.Update, false, new Bloqueio(), false);
-                vm.Status = resultado ? Status.Baixando : Status.Desatualizado;
+                resultado = await vm.gamesService.ChecarUpdate(Games.lineage2, vm.Patch.Nome, vm.Update, false, new Bloqueio(), false);
+                vm.Status = resultado ? Status.play : Status.update;
                 if (resultado)
                 {
-                    var settings = (Lineage2SettingsViewModel)vm.settingsService.GetSettings(Games.Lineage2);
+                    var settings = (Lineage2SettingsViewModel)vm.settingsService.GetSettings(Games.lineage2);
                     IniciarJogo(settings);
                 }
             }

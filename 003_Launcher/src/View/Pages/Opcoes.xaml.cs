@@ -20,8 +20,8 @@ namespace Launcher.View.Pages
         }
         private void OpcoesDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            ComboBoxIdioma.ItemsSource = new Linguagem[] { Linguagem.ptBR, Linguagem.en }.Select(x => new ComboBoxItem() { Content = x }).ToList();
-            ComboBoxIdioma.Text = vm.Idioma ?? Linguagem.en.ToString();
+            ComboBoxIdioma.ItemsSource = new Linguagem[] { Linguagem.Português, Linguagem.English }.Select(x => new ComboBoxItem() { Content = x }).ToList();
+            ComboBoxIdioma.Text = vm.Idioma ?? Linguagem.English.ToString();
             ComboBoxGame.ItemsSource = vm.Games?.Select(x => new ComboBoxItem() { Content = x }).ToList();
             ComboBoxGame.Text = vm.Game;
         }
@@ -35,7 +35,7 @@ namespace Launcher.View.Pages
                 if (item != null)
                 {
                     vm.Game = item.Content.ToString();
-                    vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.None, vm);
+                    vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.@default, vm);
                 }
             }
         }
@@ -51,7 +51,7 @@ namespace Launcher.View.Pages
                     if (item != null)
                     {
                         vm.Idioma = item.Content.ToString();
-                        vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.None, vm);
+                        vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.@default, vm);
 
                         Process.Start(Application.ResourceAssembly.Location);
                         Application.Current.Shutdown();
@@ -62,12 +62,12 @@ namespace Launcher.View.Pages
 
         private void CheckBoxCursor_Checked(object sender, RoutedEventArgs e)
         {
-            vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.None, vm);
+            vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.@default, vm);
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
         {
-            var diretorioLog = $"{vm.SettingsService.GetSettings(Games.None).Diretorio}\\log";
+            var diretorioLog = $"{vm.SettingsService.GetSettings(Games.@default).Diretorio}\\log";
             if (Directory.Exists(diretorioLog))
             {
                 Process.Start(diretorioLog);
