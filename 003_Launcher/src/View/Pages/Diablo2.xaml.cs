@@ -53,13 +53,14 @@ namespace Launcher.View.Pages
 
                 if (vm.Status == Share.Status.update || vm.Status == Share.Status.install)
                 {
+                    var forceReadFileIntegrity = vm.Status == Share.Status.install;
+
                     if (vm.Status == Share.Status.install)
                     {
                         vm.Status = Share.Status.installing;
                         await TryRecovery();
                     }
 
-                    var forceReadFileIntegrity = vm.Status == Share.Status.install;
                     jogar = await vm.gamesService.ChecarUpdate(Share.Games.diablo2, vm.Patch.Nome, vm.Update, true, new UC.Bloqueio(), forceReadFileIntegrity);
                     vm.Status = jogar ? Share.Status.play : vm.Status;
                 }

@@ -40,10 +40,10 @@ namespace Launcher.View.Pages
                 var resultado = false;
                 if (vm.Status == Status.update || vm.Status == Status.install)
                 {
+                    var file = vm.Status == Status.install;
+
                     if (vm.Status == Status.install)
                         vm.Status = Status.installing;
-
-                    var file = vm.Status == Status.install;
 
                     resultado = await vm.gamesService.ChecarUpdate(Games.lineage2, vm.Patch.Nome, vm.Update, true, new Bloqueio(), file);
 

@@ -67,7 +67,7 @@ namespace Launcher.View.Pages
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
         {
-            var diretorioLog = $"{vm.SettingsService.GetSettings(Games.@default).Diretorio}\\log";
+            var diretorioLog = PathConstants.DirectoryLog;
             if (Directory.Exists(diretorioLog))
             {
                 Process.Start(diretorioLog);
