@@ -1,5 +1,5 @@
 // Stand-in for the Downloader package (not served here), written from Launcher.Core's calls:
-// DownloadFileTaskAsync fetches the url over HTTP (through the system's proxy) into the file, creating
+// DownloadFileTaskAsync fetches the url over HTTP or HTTPS (through the system's proxy) into the file, creating
 // its folder, and raises DownloadStarted, DownloadProgressChanged and DownloadFileCompleted. The
 // configuration is taken as set and not applied. A failed download throws nothing and leaves no file.
 using System;

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -15,7 +16,8 @@ using Xunit;
 namespace Launcher.Tests
 {
     // The launcher's folder is the test's output folder (log4net.config lies there, as beside Launcher.exe);
-    // the file server's stand-in serves the sample data on a free loopback port, reached through the proxy.
+    // the file server's stand-in serves the sample data on a free loopback port, reached through the proxy,
+    // and its self-signed certificate is the one trusted.
     public static class Env
     {
         public static readonly string Proxy;
@@ -26,7 +28,8 @@ namespace Launcher.Tests
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             var server = FileServer.Program.Start(0, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "www"));
             Proxy = $"http://127.0.0.1:{((IPEndPoint)server.LocalEndpoint).Port}";
-            Environment.SetEnvironmentVariable("http_proxy", Proxy);
+            Environment.SetEnvironmentVariable("https_proxy", Proxy);
+            Process.Start("cert-sync", "--quiet --user files.gamehub.example.crt").WaitForExit();
         }
 
         public static string Game(Games game)
@@ -48,9 +51,9 @@ namespace Launcher.Tests
             var closed = new TcpListener(IPAddress.Loopback, 0);
             closed.Start();
             closed.Stop();
-            Environment.SetEnvironmentVariable("http_proxy", $"http://127.0.0.1:{((IPEndPoint)closed.LocalEndpoint).Port}");
+            Environment.SetEnvironmentVariable("https_proxy", $"http://127.0.0.1:{((IPEndPoint)closed.LocalEndpoint).Port}");
             try { return await action(); }
-            finally { Environment.SetEnvironmentVariable("http_proxy", Proxy); }
+            finally { Environment.SetEnvironmentVariable("https_proxy", Proxy); }
         }
     }
 
