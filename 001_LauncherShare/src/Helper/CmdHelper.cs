@@ -11,8 +11,8 @@ namespace Launcher.Share.Helper
             ProcessStartInfo cmdsi = new ProcessStartInfo(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Windows),
                 Environment.Is64BitOperatingSystem && !Environment.Is64BitProcess ? @"Sysnative\cmd.exe" : @"System32\cmd.exe"),
                 arguments);
-            cmdsi.UseShellExecute = false;
-            cmdsi.RedirectStandardOutput = true;
+            cmdsi.UseShellExecute = admin;
+            cmdsi.RedirectStandardOutput = !admin;
             cmdsi.CreateNoWindow = true;
             cmdsi.WindowStyle = ProcessWindowStyle.Hidden;
 
@@ -20,8 +20,10 @@ namespace Launcher.Share.Helper
             {
                 cmdsi.Verb = "runas";
             }
-            var cmd = new Process() { StartInfo = cmdsi };
+            using var cmd = new Process() { StartInfo = cmdsi };
             cmd.Start();
+            if (!admin)
+                cmd.StandardOutput.ReadToEnd();
             cmd.WaitForExit();
         }
     }
