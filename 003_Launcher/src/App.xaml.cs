@@ -52,7 +52,7 @@ namespace Launcher
             }
             catch (Exception ex)
             {
-                log.Error(ex);
+                (log ?? LogHelper.GetLog(false)).Error(ex);
                 Shutdown();
             }
         }
@@ -92,7 +92,7 @@ namespace Launcher
             if (System.IO.File.Exists(pathDEP))
             {
                 log.Debug($"Executando {pathDEP}");
-                var proc = new Process();
+                using var proc = new Process();
                 proc.StartInfo.CreateNoWindow = true;
                 proc.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 proc.StartInfo.FileName = pathDEP;

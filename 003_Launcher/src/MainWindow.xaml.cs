@@ -48,6 +48,7 @@ namespace Launcher
             catch (Exception e)
             {
                 log.Error(e);
+                throw;
             }
         }
 

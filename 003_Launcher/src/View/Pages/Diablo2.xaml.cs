@@ -6,6 +6,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -129,7 +130,7 @@ namespace Launcher.View.Pages
         {
             var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.diablo2);
             string pathGameSave = $"{pathGame}Save\\";
-            var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
+            using var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
             if (key != null)
             {
                 var pathSave = key.GetValue("Save Path");
@@ -163,13 +164,13 @@ namespace Launcher.View.Pages
         {
             var pathGame = Share.PathConstants.GetDirectoryGame(Share.Games.diablo2) ?? "";
 
-            var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
+            using var key = Registry.CurrentUser.OpenSubKey(@"Software\Blizzard Entertainment\Diablo II", true);
             if (key != null)
             {
                 var pathSave = key.GetValue("Save Path");
                 if (pathSave != null)
                 {
-                    var oldPathString = pathSave.ToString().Replace("Save", string.Empty);
+                    var oldPathString = new Regex("Save", RegexOptions.RightToLeft).Replace(pathSave.ToString(), string.Empty, 1);
 
                     if (Directory.Exists(oldPathString))
                     {

@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using Wpf.Ui.Controls;
@@ -14,10 +15,17 @@ namespace Launcher.View.UC
             InitializeComponent();
         }
 
-        private void GameContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private async void GameContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             gameViewModel = (GameViewModel)DataContext;
-            gameViewModel.LoadData().ConfigureAwait(false);
+            try
+            {
+                await gameViewModel.LoadData().ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                gameViewModel.log.Error(ex);
+            }
         }
     }
 }
