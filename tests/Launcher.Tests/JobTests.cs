@@ -111,6 +111,8 @@ namespace Launcher.Tests
             Assert.True(File.Exists(directory + "Game.exe"));
             Assert.True(File.Exists(directory + "patch\\Classic\\1.0\\Patch_D2.mpq"));
             Assert.False(File.Exists(directory + "Patch_D2.mpq"));
+            Assert.True(File.Exists(directory + "ReadMe.txt"));
+            Assert.True(File.Exists(directory + "d2dx\\ReadMe.txt"));
             Assert.False(File.Exists(directory + "d2dx.cfg"));
             Assert.False(update.IsDownload);
 
@@ -159,8 +161,9 @@ namespace Launcher.Tests
             Write("patch\\Classic\\1.0\\Patch_D2.mpq", "classic patch");
             Write("_maphack.dll", "maphack");
             Write("maphack_avancado.cfg", "advanced configuration");
-            var realm = Registry.CurrentUser.CreateSubKey("Software\\Blizzard Entertainment\\Diablo II");
-            realm.SetValue("Preferred Realm", "Old");
+            using (var realm = Registry.CurrentUser.CreateSubKey("Software\\Blizzard Entertainment\\Diablo II"))
+                realm.SetValue("Preferred Realm", "Old");
+            object Value(string key, string name) => Registry.CurrentUser.OpenSubKey(key).GetValue(name);
             var service = new SettingsService();
             var settings = (Diablo2SettingsViewModel)service.GetSettings(Games.diablo2);
             settings.MelhoresGraficos = settings.AjusteAudio = settings.BloquearCursor = true;
@@ -179,9 +182,9 @@ namespace Launcher.Tests
             Assert.Equal("classic patch", Read("Patch_D2.mpq"));
             Assert.Equal("maphack", Read("maphack.dll"));
             Assert.Equal("advanced configuration", Read("maphack.cfg"));
-            Assert.Equal("Classic", realm.GetValue("Preferred Realm"));
-            var layers = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers");
-            Assert.Equal("RUNASADMIN WINXPSP3", layers.GetValue(directory + "Game.exe"));
+            Assert.Equal("Classic", Value("Software\\Blizzard Entertainment\\Diablo II", "Preferred Realm"));
+            var layers = "Software\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers";
+            Assert.Equal("RUNASADMIN WINXPSP3", Value(layers, directory + "Game.exe"));
 
             Write("maphack.cfg", "my own");
             settings.ModoMaphack = ModoMaphack.personalizado;
@@ -193,7 +196,7 @@ namespace Launcher.Tests
             Assert.False(File.Exists(directory + "maphack.dll"));
             Assert.False(File.Exists(directory + "dsound.dll"));
             Assert.Equal("plain", Read("glide3x.dll"));
-            Assert.Equal("RUNASADMIN", layers.GetValue(directory + "Game.exe"));
+            Assert.Equal("RUNASADMIN", Value(layers, directory + "Game.exe"));
         }
 
         [Fact]

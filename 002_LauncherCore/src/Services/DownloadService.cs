@@ -108,7 +108,7 @@ namespace Launcher.Core.Services
                 return true;
             }
 
-            var files = arquivos.Where(x => !install && !x.OnlyInInstall);
+            var files = arquivos.Where(x => install || !x.OnlyInInstall);
             foreach (var arq in files)
             {
                 if (!IsInsideDirectory(pathGame, pathGame + arq.Arquivo))

@@ -41,7 +41,7 @@ namespace Launcher.Core.Services
             patchLocal.AddRange(fileUpdate.Arquivos);
 
             var patchDistinct = patchLocal
-                .GroupBy(x => x.Arquivo.Split('\\').Last())
+                .GroupBy(x => x.Arquivo.Replace($"patch\\{patch.Nome}\\{patch.Versao}\\", string.Empty))
                 .Select(x => x.OrderByDescending(s => s.URL.Length).First()).ToList();
 
             dynamic settings = settingsService.GetSettings(game);
@@ -192,7 +192,7 @@ namespace Launcher.Core.Services
                 var pathRegEdit = pathWindows + "\\regedit.exe";
                 var arguments = "/s \"" + pathReg + "\"";
 
-                Process process = new();                 
+                using Process process = new();                 
 
                 process.StartInfo.CreateNoWindow = true;
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
@@ -211,7 +211,8 @@ namespace Launcher.Core.Services
             var bloqueado = false;
 
             var fileName = LinkConstants.FileNameBeta(game);
-            var content = await new HttpClient().GetStringAsync(fileName);
+            using var client = new HttpClient();
+            var content = await client.GetStringAsync(fileName);
 
             var beta = JsonConvert.DeserializeObject<List<BetaViewModel>>(content);
 
@@ -261,24 +262,29 @@ namespace Launcher.Core.Services
 
                 mainWindow.ToogleBlock();
 
-                await Task.Run(() =>
+                try
                 {
-                    var directory = new DirectoryInfo(settings.Diretorio);
+                    await Task.Run(() =>
+                    {
+                        var directory = new DirectoryInfo(settings.Diretorio);
                     
-                    foreach (var file in directory.GetFiles("*", SearchOption.AllDirectories))
-                    {
-                        try { file.Delete(); }
-                        catch (Exception ex) { this.log.Error(ex); }
-                    }
+                        foreach (var file in directory.GetFiles("*", SearchOption.AllDirectories))
+                        {
+                            try { file.Delete(); }
+                            catch (Exception ex) { this.log.Error(ex); }
+                        }
 
-                    foreach (var dir in directory.GetDirectories("*", SearchOption.AllDirectories).OrderByDescending(x => x.FullName.Length))
-                    {
-                        try { dir.Delete(); }
-                        catch (Exception ex) { this.log.Error(ex); }
-                    }
-                });
-
-                mainWindow.ToogleBlock();
+                        foreach (var dir in directory.GetDirectories("*", SearchOption.AllDirectories).OrderByDescending(x => x.FullName.Length))
+                        {
+                            try { dir.Delete(); }
+                            catch (Exception ex) { this.log.Error(ex); }
+                        }
+                    });
+                }
+                finally
+                {
+                    mainWindow.ToogleBlock();
+                }
             }
 
             return true;

@@ -112,7 +112,7 @@ namespace Launcher.Core.Services
 
 		public void UpdateRealm(Diablo2SettingsViewModel settings)
 		{
-			var keyDiablo2Register = Registry.CurrentUser.OpenSubKey($"Software\\Blizzard Entertainment\\Diablo II", true);
+			using var keyDiablo2Register = Registry.CurrentUser.OpenSubKey($"Software\\Blizzard Entertainment\\Diablo II", true);
 
 			if (keyDiablo2Register != null)
 			{
@@ -263,7 +263,7 @@ namespace Launcher.Core.Services
 
 		public void CompatibilidadeXP(Diablo2SettingsViewModel settings)
 		{
-			var keyRegister = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", true);
+			using var keyRegister = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows NT\\CurrentVersion\\AppCompatFlags\\Layers", true);
 			var pathGame = settings.Diretorio + "Game.exe";
 
 			if (settings.CompatibilidadeXP)
