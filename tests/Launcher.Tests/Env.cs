@@ -17,7 +17,7 @@ namespace Launcher.Tests
 {
     // The launcher's folder is the test's output folder (log4net.config lies there, as beside Launcher.exe);
     // the file server's stand-in serves the sample data on a free loopback port, reached through the proxy,
-    // and its self-signed certificate is the one trusted.
+    // whose certificate, made for the stand-in alone, cert-sync trusts for this user.
     public static class Env
     {
         public static readonly string Proxy;
