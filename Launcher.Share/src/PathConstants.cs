@@ -14,6 +14,6 @@ namespace Launcher.Share
         public static readonly string DirectoryNews = DirectoryBase + "\\news\\";
         public static readonly string FileNameNews = "{0}-news.json";
 
-        public static string GetDirectoryGame(Games games) => $"{DirectoryBase}\\{games.ToString()}\\";
+        public static string GetDirectoryGame(Games game) => $"{DirectoryBase}\\{game.ToString()}\\";
     }
 }

@@ -18,7 +18,7 @@ namespace Launcher.Core.Services
     {
         private readonly Downloader.DownloadService downloader;
         private readonly ILog log;
-        private GamesUpdate games;
+        private GamesUpdate update;
 
         public DownloadService(ILog log)
         {
@@ -45,38 +45,38 @@ namespace Launcher.Core.Services
             downloader.DownloadFileCompleted += OnDownloadFileCompleted;
         }
 
-        public async Task Download(string Arquivo, string URL, GamesUpdate games)
+        public async Task Download(string arquivo, string url, GamesUpdate update)
         {
-            log.Debug($"Download do arquivo {Arquivo} via {URL}");
-            this.games = games;
-            await downloader.DownloadFileTaskAsync(URL, Arquivo);            
+            log.Debug($"Download do arquivo {arquivo} via {url}");
+            this.update = update;
+            await downloader.DownloadFileTaskAsync(url, arquivo);            
         }
 
         private void OnDownloadFileCompleted(object sender, AsyncCompletedEventArgs e) 
         {
             log.Debug($"Download Evento: {JsonConvert.SerializeObject(e)}");
             log.Debug($"Download completo: {JsonConvert.SerializeObject(sender)}");
-            games.IsDownload = false;
-            games.Completo = 0;
-            games.Download = games.File = string.Empty;            
+            update.IsDownload = false;
+            update.Completo = 0;
+            update.Download = update.File = string.Empty;            
         }
 
         private void OnDownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            games.Completo = (int)e.ProgressPercentage;
-            games.Download = $"Download {e.AverageBytesPerSecondSpeed.ToSizeBySecond(DoubleExtension.SizeUnits.MB)}";
+            update.Completo = (int)e.ProgressPercentage;
+            update.Download = $"Download {e.AverageBytesPerSecondSpeed.ToSizeBySecond(DoubleExtension.SizeUnits.MB)}";
         }
 
         private void OnDownloadStarted(object sender, DownloadStartedEventArgs e)
         {
             log.Debug($"Download iniciado: {JsonConvert.SerializeObject(e)}");
-            games.IsDownload = true;
-            games.Completo = 0;
-            games.Download = string.Empty;
-            games.File = e.FileName.Split('\\').LastOrDefault();
+            update.IsDownload = true;
+            update.Completo = 0;
+            update.Download = string.Empty;
+            update.File = e.FileName.Split('\\').LastOrDefault();
         }
 
-        public async Task<bool> ChecarUpdate(IEnumerable<FilesViewModel> arquivos, Games game, GamesUpdate games, bool baixar, bool install = false)
+        public async Task<bool> ChecarUpdate(IEnumerable<FilesViewModel> arquivos, Games game, GamesUpdate update, bool baixar, bool install = false)
         {
             log.Debug($"Checando atualização do jogo {game}");
             var pathGame = PathConstants.GetDirectoryGame(game);
@@ -100,10 +100,10 @@ namespace Launcher.Core.Services
                     }
                     if (File.Exists(pathFile))
                     {
-                        if (RulesCheckFile(arq, pathGame)) await Download(pathFile, arq.URL, games);
+                        if (RulesCheckFile(arq, pathGame)) await Download(pathFile, arq.URL, update);
                     }
                     else
-                        await Download(pathFile, arq.URL, games);
+                        await Download(pathFile, arq.URL, update);
                 }
                 return true;
             }

@@ -30,9 +30,9 @@ namespace Launcher.Core.Services
             this.log = log;
         }
 
-        public async Task<bool> ChecarUpdate(Games game, string patchName, GamesUpdate games, bool download, dynamic ucBlock,bool install = false)
+        public async Task<bool> ChecarUpdate(Games game, string patchName, GamesUpdate update, bool download, dynamic ucBlock,bool install = false)
         {
-            if(await DownloadUpdateFile(game, games) is not { } fileUpdate)   
+            if(await DownloadUpdateFile(game, update) is not { } fileUpdate)   
                 return true;
 
             var patch = fileUpdate.Patchs.First(x => x.Nome == patchName);
@@ -56,10 +56,10 @@ namespace Launcher.Core.Services
             if (beta.Item2)
                 return false;
 
-            return await downloadService.ChecarUpdate(patchDistinct, game, games, download, install);
+            return await downloadService.ChecarUpdate(patchDistinct, game, update, download, install);
         }
 
-        private async Task<FilesUpdateViewModel> DownloadUpdateFile(Games game, GamesUpdate games)
+        private async Task<FilesUpdateViewModel> DownloadUpdateFile(Games game, GamesUpdate update)
         {
             var path = PathConstants.DirectoryUpdate;
 
@@ -69,7 +69,7 @@ namespace Launcher.Core.Services
             var s = game.ToString();
             var pathUpdate = path + s;
 
-            await downloadService.Download(pathUpdate, LinkConstants.FileNameUpdate(game), games);
+            await downloadService.Download(pathUpdate, LinkConstants.FileNameUpdate(game), update);
 
           
             if (!File.Exists(pathUpdate))
@@ -79,7 +79,7 @@ namespace Launcher.Core.Services
 
         }
 
-        public async Task<IEnumerable<GamesNoticias>> GetNoticias(Games game, GamesUpdate games)
+        public async Task<IEnumerable<GamesNoticias>> GetNoticias(Games game, GamesUpdate update)
         {
             log.Debug($"Obtendo notícias do jogo {game}");
 
@@ -92,7 +92,7 @@ namespace Launcher.Core.Services
             
             var pathNoticias = path + s;
             
-            await downloadService.Download(pathNoticias, LinkConstants.FileNameNoticias(game), games);
+            await downloadService.Download(pathNoticias, LinkConstants.FileNameNoticias(game), update);
             
             if(!File.Exists(pathNoticias))
                 return Enumerable.Empty<GamesNoticias>();
@@ -290,9 +290,9 @@ namespace Launcher.Core.Services
             return true;
         }
 
-        public async Task<(string patchName, string version)[]> GetPatchs(Games game, GamesUpdate games)
+        public async Task<(string patchName, string version)[]> GetPatchs(Games game, GamesUpdate update)
         {
-           if(await DownloadUpdateFile(game, games) is not { Patchs: { } } fileUpdate)
+           if(await DownloadUpdateFile(game, update) is not { Patchs: { } } fileUpdate)
                 return GetPatchsLocal(game);
 
             return fileUpdate.Patchs

@@ -6,7 +6,7 @@ namespace Launcher.Share.Interfaces
 {
     public interface IDownloadService
     {
-        Task<bool> ChecarUpdate(IEnumerable<FilesViewModel> arquivos, Games game, GamesUpdate games, bool baixar, bool install = false);
-        Task Download(string Arquivo, string URL, GamesUpdate games);
+        Task<bool> ChecarUpdate(IEnumerable<FilesViewModel> arquivos, Games game, GamesUpdate update, bool baixar, bool install = false);
+        Task Download(string arquivo, string url, GamesUpdate update);
     }
 }

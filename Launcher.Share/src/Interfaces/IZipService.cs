@@ -8,6 +8,6 @@ namespace Launcher.Share.Interfaces
 {
     public interface IZipService
     {
-        Task<bool> Unzip(string pasta, GamesUpdate games, params string[] arquivos);
+        Task<bool> Unzip(string pasta, GamesUpdate update, params string[] arquivos);
     }
 }
