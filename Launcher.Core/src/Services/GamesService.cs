@@ -218,12 +218,12 @@ namespace Launcher.Core.Services
 
             if (beta.Any(x => x.Versao == versao))
             {
-                BetaViewModel versoes = beta.FirstOrDefault(x => x.Versao == versao);
+                BetaViewModel versaoBeta = beta.FirstOrDefault(x => x.Versao == versao);
 
-                if (codigoBeta != versoes.Code)
+                if (codigoBeta != versaoBeta.Code)
                 {
                     await mainWindow.ShowDialogAsync(Resources.Language.codigo_avaliacao, ucBlock, Resources.Language.voltar, Resources.Language.ativar);
-                    bloqueado = ucBlock.DataContext != versoes.Code;
+                    bloqueado = ucBlock.DataContext != versaoBeta.Code;
                 }
 
                 if (bloqueado)
@@ -232,7 +232,7 @@ namespace Launcher.Core.Services
                 }
                 else
                 {
-                    codigoBeta = versoes.Code;
+                    codigoBeta = versaoBeta.Code;
                 }
             }
 

@@ -171,19 +171,19 @@ namespace Launcher.Core.Services
 		public void AjusteAudio(Diablo2SettingsViewModel settings)
 		{
 			var pathGame = settings.Diretorio;
-			var fileGame_ = pathGame + "_dsound.dll";
-			var fileGame = pathGame + "dsound.dll";
+			var fileDSound_ = pathGame + "_dsound.dll";
+			var fileDSound = pathGame + "dsound.dll";
 
 			if (settings.AjusteAudio)
 			{
-				if (File.Exists(fileGame_) && !File.Exists(fileGame))
+				if (File.Exists(fileDSound_) && !File.Exists(fileDSound))
 				{
-					File.Copy(fileGame_, fileGame, true);
+					File.Copy(fileDSound_, fileDSound, true);
 				}
 			}
-			else if (File.Exists(fileGame))
+			else if (File.Exists(fileDSound))
 			{
-				File.Delete(fileGame);
+				File.Delete(fileDSound);
 			}
 		}
 

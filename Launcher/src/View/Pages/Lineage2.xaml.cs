@@ -40,12 +40,12 @@ namespace Launcher.View.Pages
                 var resultado = false;
                 if (vm.Status == Status.update || vm.Status == Status.install)
                 {
-                    var file = vm.Status == Status.install;
+                    var forceReadFileIntegrity = vm.Status == Status.install;
 
                     if (vm.Status == Status.install)
                         vm.Status = Status.installing;
 
-                    resultado = await vm.gamesService.ChecarUpdate(Games.lineage2, vm.Patch.Nome, vm.Update, true, new Bloqueio(), file);
+                    resultado = await vm.gamesService.ChecarUpdate(Games.lineage2, vm.Patch.Nome, vm.Update, true, new Bloqueio(), forceReadFileIntegrity);
 
                     vm.Status = resultado ? Status.play : vm.Status;
                     

@@ -60,7 +60,7 @@ namespace Launcher.View.Pages
             }
         }
 
-        private void CheckBoxCursor_Checked(object sender, RoutedEventArgs e)
+        private void CheckBoxModoDebug_Checked(object sender, RoutedEventArgs e)
         {
             vm.SettingsService.SetSettings<LauncherSettingsViewModel>(Games.@default, vm);
         }
