@@ -40,8 +40,7 @@ namespace Launcher
                     DesativarDEP();
                     base.OnStartup(e);
                     log.Debug($"Iniciando aplicação com os argumentos {JsonConvert.SerializeObject(e)}");
-                    var window = new MainWindow(settingsService, log, launcherSettingsViewModel);
-                    MainWindow = window;
+                    MainWindow = new MainWindow(settingsService, log, launcherSettingsViewModel);
                     MainWindow.Show();
                 }
                 else

@@ -66,8 +66,7 @@ namespace Launcher.Core.Services
             if(!Directory.Exists(path))
                 Directory.CreateDirectory(path);
 
-            var s = game.ToString();
-            var pathUpdate = path + s;
+            var pathUpdate = path + game;
 
             await downloadService.Download(pathUpdate, LinkConstants.FileNameUpdate(game), update);
 
@@ -88,9 +87,7 @@ namespace Launcher.Core.Services
             if(!Directory.Exists(path))
                 Directory.CreateDirectory(path);
 
-            var s = string.Format(PathConstants.FileNameNews, game);
-            
-            var pathNoticias = path + s;
+            var pathNoticias = path + string.Format(PathConstants.FileNameNews, game);
             
             await downloadService.Download(pathNoticias, LinkConstants.FileNameNoticias(game), update);
             
@@ -162,7 +159,6 @@ namespace Launcher.Core.Services
 
             var processName = string.Empty;
             var windowTitle = string.Empty;
-            var result = false;
 
             switch (game)
             {
@@ -177,9 +173,7 @@ namespace Launcher.Core.Services
             }
 
             var processes = Process.GetProcesses();
-            result = processes.Find(processName, windowTitle, false).Any();
-
-            return result;
+            return processes.Find(processName, windowTitle, false).Any();
         }
         public void RegistrarGateway(Games game)
         {

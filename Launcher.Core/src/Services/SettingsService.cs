@@ -58,7 +58,7 @@ namespace Launcher.Core.Services
 
 		private T CreateSettings<T>(Games game, string pathSettings)
 		{
-			dynamic settings = (T)Activator.CreateInstance(typeof(T));
+			dynamic settings = Activator.CreateInstance(typeof(T));
 
 			settings.Diretorio = PathConstants.GetDirectoryGame(game);
 
