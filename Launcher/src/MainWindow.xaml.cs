@@ -79,9 +79,9 @@ namespace Launcher
             Menu.ToogleBlock();
         }
 
-        public async Task<Wpf.Ui.Controls.ContentDialogResult> ShowDialogAsync(string title, object page, string closeButton, string secondButton = null)
+        public async Task<ContentDialogResult> ShowDialogAsync(string title, object page, string closeButton, string secondButton = null)
         {
-            var dialog = new Wpf.Ui.Controls.ContentDialog(RootContentDialogPresenter)
+            var dialog = new ContentDialog(RootContentDialogPresenter)
             {
                 Title = title,
                 Content = page,
@@ -91,11 +91,10 @@ namespace Launcher
             {
                 dialog.IsSecondaryButtonEnabled = true;
                 dialog.SecondaryButtonText = secondButton;
-                dialog.SecondaryButtonAppearance = Wpf.Ui.Controls.ControlAppearance.Info;
+                dialog.SecondaryButtonAppearance = ControlAppearance.Info;
             }
 
-            var result = await dialog.ShowAsync();
-            return result;
+            return await dialog.ShowAsync();
         }
 
         public void ShowMenu()
@@ -126,8 +125,7 @@ namespace Launcher
 
         private void GetVersion()
         {
-            var m = (FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location));
-            launcherSettingsViewModel.Versao = m.FileVersion;
+            launcherSettingsViewModel.Versao = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
             launcherSettingsViewModel.Diretorio = PathConstants.DirectoryBase;
             launcherSettingsViewModel.SettingsService = settingsService;
             settingsService.SetSettings(Games.@default, launcherSettingsViewModel);

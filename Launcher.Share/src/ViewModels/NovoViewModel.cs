@@ -40,9 +40,9 @@ namespace Launcher.Share.ViewModels
                 if (button.DataContext is NovoGamesViewModel viewModel)
                 {
                     button.IsEnabled = false;
-                    if (viewModel.status == Launcher.Share.Status.play)
+                    if (viewModel.Status == Status.play)
                     {
-                        var jogo = Launcher.Share.Extensions.EnumExtension.FindEnumByDescription<Games>(Launcher.Share.Games.@default, viewModel.Titulo);
+                        var jogo = Games.@default.FindEnumByDescription(viewModel.Titulo);
 
                         if (!await gamesService.DeletarJogo(jogo))
                         {

@@ -17,12 +17,12 @@ namespace Launcher.View.Pages
     /// </summary>
     public partial class Diablo2 : System.Windows.Controls.Page
     {
-        private Share.ViewModels.GameViewModel vm => (Share.ViewModels.GameViewModel)DataContext;
+        private GameViewModel vm => (GameViewModel)DataContext;
         public Diablo2()
         {
             InitializeComponent();
-            UcGame.BtnJogar.Click += new RoutedEventHandler(this.BtnJogarClickAsync);
-            UcGame.BtnSetting.Click += new RoutedEventHandler(this.BtnSettingClick);
+            UcGame.BtnJogar.Click += BtnJogarClickAsync;
+            UcGame.BtnSetting.Click += BtnSettingClick;
         }
         private void BtnSettingClick(object sender, RoutedEventArgs e)
         {
@@ -35,7 +35,7 @@ namespace Launcher.View.Pages
                 else
                 {
                     SettingsViewModel settings = vm.settingsService.GetSettings(Share.Games.diablo2);
-                    Diablo2Settings window = new Diablo2Settings(vm.settingsService, (Share.ViewModels.Diablo2SettingsViewModel)settings);
+                    Diablo2Settings window = new Diablo2Settings(vm.settingsService, (Diablo2SettingsViewModel)settings);
                     window.ShowDialog();
                 }
             }
@@ -62,7 +62,7 @@ namespace Launcher.View.Pages
                         await TryRecovery();
                     }
 
-                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.diablo2, vm.Patch.Nome, vm.Update, true, new UC.Bloqueio(), forceReadFileIntegrity);
+                    jogar = await vm.gamesService.ChecarUpdate(Share.Games.diablo2, vm.Patch.Nome, vm.Update, true, new Bloqueio(), forceReadFileIntegrity);
                     vm.Status = jogar ? Share.Status.play : vm.Status;
                 }
                 else
@@ -73,7 +73,7 @@ namespace Launcher.View.Pages
                     if (jogar)
                     {
                         vm.gamesService.RegistrarGateway(Share.Games.diablo2);
-                        var settings = (Share.ViewModels.Diablo2SettingsViewModel)vm.settingsService.GetSettings(Share.Games.diablo2);                        
+                        var settings = (Diablo2SettingsViewModel)vm.settingsService.GetSettings(Share.Games.diablo2);                        
                         
                         IniciarJogo(settings);
                         VerificarErroDEP();
@@ -94,7 +94,7 @@ namespace Launcher.View.Pages
             for (int i = 0; i < 3; i++)
             {
                 await Task.Delay(1000);
-                var process = System.Diagnostics.Process.GetProcesses().Find("Game", "Diablo II Exception").FirstOrDefault();
+                var process = Process.GetProcesses().Find("Game", "Diablo II Exception").FirstOrDefault();
                 if(process != null)
                 {
                     process.CloseMainWindow();
@@ -103,12 +103,12 @@ namespace Launcher.View.Pages
                 }
             }
         }
-        private void IniciarJogo(Share.ViewModels.Diablo2SettingsViewModel settings)
+        private void IniciarJogo(Diablo2SettingsViewModel settings)
         {
             var exe = $"{settings.Diretorio}Game.exe";
             var argumentos = $" -nofixaspect -skiptobnet";
 
-            if (settings.ModoExibicao == Share.ViewModels.ModoExibicao.janela)
+            if (settings.ModoExibicao == ModoExibicao.janela)
                 argumentos += $" -w";
 
             if (settings.MelhoresGraficos)
